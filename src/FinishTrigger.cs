@@ -28,8 +28,8 @@ public class FinishTrigger : MonoBehaviour {
 
 			// Сохраняем лушее время но не затираем прогресс игры
 
-			if (Menu.levelsec < PlayerPrefs.GetInt ("TimeLevel"+(lvl-1), 100000))
-				PlayerPrefs.SetInt ("TimeLevel"+(lvl-1), (int)Menu.levelsec);
+			if (Menu.levelsec < PlayerPrefs.GetInt ("TimeLevel"+Application.loadedLevel, 100000))
+				PlayerPrefs.SetInt ("TimeLevel"+Application.loadedLevel, (int)Menu.levelsec);
 				
 			Menu.levelsec = 0;
 

@@ -136,6 +136,18 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void FinishingTheLastSceneGoesBackToTheFirstAndKeepsItsTime () {
+		using var game = new Game ("Level=31");
+		game.Click ("Start Game");
+		game.Do ("wait 2");
+		Assert.Contains ("Level: 1\n", game.Do ("enter Finish"));
+		game.Click ("Results");
+		float[] bar = game.RectOf ("Scrollbar");
+		game.ClickIn (bar, 1, bar[3] - 1);
+		Assert.Contains ("Level 32. Time: 00:02", game.Screen);
+	}
+
+	[Fact]
 	public void FallReloadsTheSceneAndShowsTheMenu () {
 		using var game = new Game (args: "--keyboard");
 		game.Click ("Start Game");
