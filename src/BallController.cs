@@ -18,6 +18,12 @@ public class BallController : MonoBehaviour
 	public int distance;
 	public Transform target;
 
+	// Находим стики сцены: левый вращает камеру, правый двигает шар
+	void Start ()
+	{
+		RotateTouchPad = GameObject.Find ("LeftJoystick").GetComponent<Joystick> ();
+		MoveTouchPad = GameObject.Find ("RightJoystick").GetComponent<Joystick> ();
+	}
 
 	// Здесь производим изменения компонентов шара
 	void Update ()
@@ -79,7 +85,7 @@ public class BallController : MonoBehaviour
 			//Если мобильная платформа выстроим камеру и посчитаем ее наклон в мировом пространстве
 			if (isAndroidMode == true) {
 				if (Menu.userjoy > 0) {
-					// Right stick orbits the camera; x and y are static, so the view angle carries
+					// Left stick orbits the camera; x and y are static, so the view angle carries
 					// over between scenes.
 					x += RotateTouchPad.position.x;
 					y -= RotateTouchPad.position.y;

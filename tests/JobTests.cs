@@ -98,6 +98,30 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void RightStickPushesTheBallAndLeftStickTurnsTheCamera () {
+		using var game = new Game ("joytype=2");
+		game.Click ("Start Game");
+		game.Do ("touch 720 330");
+		// 7/8 of the way up the right pad for two frames, forward being -Z while the camera looks at 180 degrees.
+		Assert.Equal (-0.525, game.Show ("Ball", "velocity")[2], 3);
+		game.Do ("release");
+		float[] camera = game.Show ("Main Camera", "position");
+		game.Do ("touch 150 400");
+		Assert.NotEqual (camera, game.Show ("Main Camera", "position"));
+	}
+
+	[Fact]
+	public void TiltPushesTheBallPastItsDeadZone () {
+		using var game = new Game ("joytype=3");
+		game.Do ("tilt 0 0 -0.5");
+		game.Click ("Start Game");
+		Assert.Equal (0, game.Show ("Ball", "velocity")[2], 3);
+		game.Do ("tilt 0 0 -0.8");
+		// 0.9 forward for two frames: 2 * 0.9 * 18 / 60.
+		Assert.Equal (-0.54, game.Show ("Ball", "velocity")[2], 3);
+	}
+
+	[Fact]
 	public void KeyboardAxesPushTheBallOnOtherPlatforms () {
 		using var game = new Game (args: "--keyboard");
 		game.Click ("Start Game");
