@@ -38,8 +38,9 @@ static class Program {
 				case "tilt": Input.acceleration = new Vector3 (Number (1), Number (2), Number (3)); break;
 				case "axis": Input.axes[string.Join (' ', word[1..^1])] = Number (word.Length - 1); break;
 				case "key": Input.keysDown.Add (Enum.Parse<KeyCode> (word[1])); break;
-				case "enter": named.SendMessage ("OnTriggerEnter", GameObject.Find ("Ball").GetComponent<Collider> ()); break;
-				case "stay": named.SendMessage ("OnTriggerStay", GameObject.Find ("Ball").GetComponent<Collider> ()); break;
+				case "enter": case "stay":
+					named.SendMessage (word[0] == "enter" ? "OnTriggerEnter" : "OnTriggerStay", GameObject.Find ("Ball").GetComponent<Collider> ());
+					break;
 				case "wait": Run ((int)Math.Round (Number (1) * 60)); Print (); continue;
 				case "screen":
 					Screen.width = (int)Number (1);
