@@ -33,10 +33,11 @@ public class CylTrigger : MonoBehaviour {
 	public bool IsWait(int sec)
 	{
 		
-		// First call starts the 3-second countdown and reports false; later calls return false
-		// until WaitSec clears waitact.
+		// First call starts the 3-second countdown (indicator leaves 0) and reports false; later
+		// calls return false until WaitSec clears waitact.
 		if (waitact == true) {		
-			StartCoroutine (WaitSec (sec));		
+			if (indicator == 0)
+				StartCoroutine (WaitSec (sec));		
 			return false;		
 		}
 		
