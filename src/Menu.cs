@@ -297,7 +297,6 @@ if(userjoy==3)
 int fingerCount = Input.touchCount;
 for (int i = 0; i < fingerCount; i++) {
 	Touch touch = Input.GetTouch(i);
-	Vector2 TouchPos = new Vector2(touch.position.x, Screen.height - touch.position.y);
 	//Camera
 	BallController.x+=touch.deltaPosition.x*0.15f;
 	BallController.y-=touch.deltaPosition.y*0.15f;}
