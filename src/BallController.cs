@@ -79,9 +79,6 @@ public class BallController : MonoBehaviour
 					to_right = Input.GetAxis ("Horizontal");
 				}
 
-			Quaternion rotation = new Quaternion();
-			Vector3 position = new Vector3();
-
 			//Если мобильная платформа выстроим камеру и посчитаем ее наклон в мировом пространстве
 			if (isAndroidMode == true) {
 				if (Menu.userjoy > 0) {
@@ -95,10 +92,10 @@ public class BallController : MonoBehaviour
 				// or flips over the top.
 				y = ClampAngle (y, 10, 80);
 					
-				rotation = Quaternion.Euler (y, x, 0);
+				Quaternion rotation = Quaternion.Euler (y, x, 0);
 				// Camera sits distance units behind the ball along its own view direction, e.g. 15
 				// back in landscape.
-				position = (rotation * new Vector3 (0, 0, -distance) + target.position);
+				Vector3 position = rotation * new Vector3 (0, 0, -distance) + target.position;
 				Camera.main.transform.rotation = rotation;
 				Camera.main.transform.position = position;
 			}
